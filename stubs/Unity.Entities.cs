@@ -34,9 +34,9 @@ public class World
     {
         Name = name;
         All.Add(Current = this);
-        foreach (var t in typeof(World).Assembly.GetTypes())
-            if (((t.GetCustomAttribute<WorldSystemFilterAttribute>()?.Flags ?? WorldSystemFilterFlags.Default) & flags) == 0) { }
-            else if (t.IsSubclassOf(typeof(SystemBase)))
+        foreach (var t in typeof(World).Assembly.GetTypes()
+                     .Where(t => ((t.GetCustomAttribute<WorldSystemFilterAttribute>()?.Flags ?? WorldSystemFilterFlags.Default) & flags) != 0))
+            if (t.IsSubclassOf(typeof(SystemBase)))
             {
                 var system = (SystemBase)Activator.CreateInstance(t);
                 system.World = this;
