@@ -6,7 +6,7 @@ public class Prefabs : MonoBehaviour
     public GameObject missile, player;
 }
 
-public class PrefabBacker : Baker<Prefabs>
+public class PrefabsBaker : Baker<Prefabs>
 {
     public override void Bake(Prefabs authoring)
     {
