@@ -18,7 +18,7 @@ public partial class ClientSystem : SystemBase
     {
         // Destruction is deferred to this buffer because structural changes inside the query loop
         // are not allowed; playback runs after the loop.
-        var ecbb = new EntityCommandBuffer(Unity.Collections.Allocator.Temp);
+        var ecb = new EntityCommandBuffer(Unity.Collections.Allocator.Temp);
         
         foreach ((var reqSrc, var serverMessage, var reqEntity) in SystemAPI
                      .Query<RefRO<ReceiveRpcCommandRequest>, RefRO<ServerMessageRpcCommand>>()
@@ -27,7 +27,7 @@ public partial class ClientSystem : SystemBase
             Debug.Log(serverMessage.ValueRO.message);
             // Destroying the request marks the RPC as handled; otherwise the same message is
             // logged again every frame.
-            ecbb.DestroyEntity(reqEntity);
+            ecb.DestroyEntity(reqEntity);
         }
         
         if (Input.GetKeyDown(KeyCode.T))
@@ -40,8 +40,8 @@ public partial class ClientSystem : SystemBase
             SpawnUnitRPC(ConnectionManager.clientWorld);
         }
         
-        ecbb.Playback(EntityManager);
-        ecbb.Dispose();
+        ecb.Playback(EntityManager);
+        ecb.Dispose();
         
     }
 
