@@ -47,10 +47,10 @@ public partial struct PlayerMovementJob: IJobEntity
             float3 movementVector = math.normalize(moveVelocity);
             // Pitches by -90 degrees about X after the look rotation, applied in the craft's local
             // frame.
-            quaternion yRotAdd =
+            quaternion xRotAdd =
                 quaternion.Euler(math.radians(-90f), 0, 0, math.RotationOrder.ZXY); 
             quaternion newRotation =  math.mul(
-                quaternion.LookRotationSafe(movementVector, math.up()), yRotAdd);
+                quaternion.LookRotationSafe(movementVector, math.up()), xRotAdd);
             // Blend factor 10·deltaTime, e.g. 0.16 at 60 fps; slerp does not clamp, so frames over
             // 0.1 s overshoot.
             transform.Rotation = math.slerp(transform.Rotation,  newRotation,  deltaTime * 10f);
