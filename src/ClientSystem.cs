@@ -56,10 +56,9 @@ public partial class ClientSystem : SystemBase
             return;
         }
 
-        Entity message;
         var entityManager = world.EntityManager;
 
-        message = entityManager.CreateEntity(typeof(SendRpcCommandRequest), typeof(ClientMessageRpcCommand));
+        var message = entityManager.CreateEntity(typeof(SendRpcCommandRequest), typeof(ClientMessageRpcCommand));
         entityManager.SetComponentData(message, new ClientMessageRpcCommand { message = text});
 
     }
