@@ -2,7 +2,8 @@ using Unity.Burst;
 using Unity.Collections;
 using Unity.Entities;
 using Unity.Jobs;
-using Unity.Mathematics;using Unity.Transforms;
+using Unity.Mathematics;
+using Unity.Transforms;
 using UnityEngine;
 [WorldSystemFilter(WorldSystemFilterFlags.LocalSimulation, WorldSystemFilterFlags.Default)]
 public partial class NoiseTextureSystem : SystemBase
